@@ -434,7 +434,7 @@ namespace BioScan
                 }
                 if (string.Equals(dest.Trim(), "s", StringComparison.OrdinalIgnoreCase))
                 {
-                    var spfngs = new SpireFingers();
+                    var spfngs = new PersonFingers();
                     spfngs.lt = fingers.lt;
                     spfngs.li = fingers.li;
                     spfngs.lm = fingers.lm;
@@ -447,7 +447,7 @@ namespace BioScan
                     spfngs.rp = fingers.rp;
                     epayload.person.photo = epayload.photo;
 
-                    var sp = new SpirePerson()
+                    var sp = new MainPerson()
                     {
                         bionumber = epayload.person.bionumber,
                         principalnhif = epayload.person.principalnhif,
@@ -708,7 +708,7 @@ namespace BioScan
             return stringifier.verifyResponseString(resp);
         }
 
-        private string SpireEnroll(SpirePerson enroll, SpireFingers fingers)
+        private string SpireEnroll(MainPerson enroll, PersonFingers fingers)
         {
             var transid = Guid.NewGuid().ToString();
             var spireurl = new Uri("http://members.example:8080/member-rest/rest/publicapi/registerMember");

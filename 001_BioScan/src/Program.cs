@@ -13,6 +13,12 @@ namespace BioScan
     {
         static void Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "tray")
+            {
+                Forms.trayDialogue.dialogue();
+                return;
+            }
+
             // The log file name carries the day name taken once at process start, so a service
             // running past midnight keeps writing the old day's file.
             string dayOfWeek = DateTime.Now.ToString("ddd");  //days Mon,Tue.....

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 using SuperSocket.SocketBase;
 using SuperSocket.SocketBase.Config;
 using SuperSocket.SocketBase.Logging;
-using SuperSocket.SocketBase.Protocol;
 using SuperSocket.WebSocket;
 using Suprema;
 using System;
@@ -11,11 +10,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using BioScan.Jsons;
 using BioScan.Models;
-using SuperSocket.WebSocket.Protocol;
-using Appack;
 using System.Net.Http;
 using BioScan.Util;
-using Dahomey.Cbor;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Net;
@@ -26,11 +22,10 @@ using static BioScan.MainConstants;
 using Newtonsoft.Json;
 using log4net;
 using Topshelf;
-using MentorLicenceSDK.Entity;
-using MentorLicenceSDK.Global;
 using Autofac;
 using System.Windows.Forms;
 using System.Management;
+using CloseReason = SuperSocket.SocketBase.CloseReason;
 
 
 namespace BioScan

@@ -1,4 +1,3 @@
-using BioScan.Extensions;
 using System;
 using System.IO;
 using System.Net;

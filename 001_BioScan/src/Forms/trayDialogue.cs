@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using BioBuilder.BioRequest;
-using BioBuilder.BioQueue;
 using System.ServiceProcess;
 using System.Timers;
 using System.Runtime.CompilerServices;

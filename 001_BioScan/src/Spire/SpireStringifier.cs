@@ -1,7 +1,6 @@
 using System.IO;
 using System.Net.Http;
 using System.Text.Json;
-using BioScan.Spire.Models.Input;
 
 namespace BioScan.Spire
 {
