@@ -53,8 +53,7 @@ namespace Suprema
                 {
                     for (int x = Math.Max(1, left); x < Math.Min(width - 1, left + cellWidth); x++)
                     {
-                        int dx = grey[y * width + x + 1] - grey[y * width + x - 1];
-                        int dy = grey[(y + 1) * width + x] - grey[(y - 1) * width + x];
+                        int dx = Sobel(grey, width, x, y, 1, 0), dy = Sobel(grey, width, x, y, 0, 1);
                         vx += 2.0 * dx * dy;
                         vy += dx * dx - dy * dy;
                         energy += dx * dx + dy * dy;
@@ -87,6 +86,14 @@ namespace Suprema
                     agreeing++;
             }
             return compared < Grid * Grid / 4 ? 0 : agreeing * 100f / compared;
+        }
+
+        /// <summary>The Sobel derivative at (x, y) along the step (stepX, stepY).</summary>
+        private static int Sobel(byte[] grey, int width, int x, int y, int stepX, int stepY)
+        {
+            int ahead = (y + stepY) * width + x + stepX, behind = (y - stepY) * width + x - stepX;
+            int across = stepX == 1 ? width : 1;
+            return grey[ahead - across] + 2 * grey[ahead] + grey[ahead + across] - grey[behind - across] - 2 * grey[behind] - grey[behind + across];
         }
 
         private static bool IsTemplate(byte[] template, int size)

@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using BioScan.Models;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BioScan.Tests
+{
+    /// <summary>The service's WebSocket jobs, from behind the licence check, as a page runs them.</summary>
+    public class ServiceJobTests
+    {
+        private static readonly string[] Fingers = { "lt", "li", "lm", "lr", "lp", "rt", "ri", "rm", "rr", "rp" };
+
+        private static void EnrollTenFingers(Page page)
+        {
+            for (int i = 0; i < Fingers.Length; i++)
+            {
+                Channel.PlaceFinger(i + 1);
+                var answer = page.Send("enroll", "finger", new { finger = Fingers[i] });
+                Assert.True(answer["success"] != null, answer.ToString());
+            }
+        }
+
+        private static void AssertError(JObject answer, string message)
+        {
+            Assert.Equal("ERROR", (string)answer["status"]);
+            Assert.Contains(message, (string)answer["message"]);
+        }
+
+        [Fact]
+        public void ConnectGreetsWithVersionAndCommand()
+        {
+            using (var page = new Page())
+            {
+                Assert.False(string.IsNullOrEmpty((string)page.Greeting["Version"]));
+                var command = JObject.Parse((string)page.Greeting["command"]);
+                Assert.Equal((int)Enums.SocketAction.DETAIL, (int)command["action"]);
+                Assert.Equal((int)Enums.SocketTarget.HOST, (int)command["target"]);
+            }
+        }
+
+        [Fact]
+        public void EnrollHandAndFingers()
+        {
+            using (var page = new Page())
+            {
+                var hand = page.Send("enroll", "hand", new { hand = "left", available = false });
+                Assert.False((bool)hand["left"]);
+                Assert.True((bool)hand["right"]);
+                Assert.True((bool)page.Send("enroll", "hand", new { hand = "left", available = true })["left"]);
+
+                Channel.PlaceFinger(1);
+                var captured = page.Send("enroll", "finger", new { finger = "rt" });
+                Assert.True((bool)captured["success"]);
+                Assert.True((int)captured["quality"] > 45);
+
+                Assert.True((bool)page.Send("enroll", "finger", new { finger = "li", skip = true, skipreason = "Bandaged" })["success"]);
+                AssertError(page.Send("enroll", "finger", new { finger = "ri" }), "Fingerprint already acquired");
+            }
+        }
+
+        [Fact]
+        public void EnrollFinishToMatcherThenIdentifyAndVerify()
+        {
+            string bionumber = "BIO-" + Guid.NewGuid().ToString("N");
+            using (var page = new Page())
+            {
+                EnrollTenFingers(page);
+                var enrolled = page.Send("enroll", "finish", new { person = new { bionumber, nationalid = "ID-" + bionumber }, photo = "cGhvdG8=", sign = "" }, "n");
+                Assert.Equal(bionumber, (string)enrolled["content"]);
+
+                Channel.PlaceFinger(3);
+                var identified = page.Send("identify", "lm", null, "n");
+                Assert.True((bool)identified["found"]);
+                Assert.Equal(bionumber, (string)identified["bioid"]);
+
+                var person = new { type = "nationalid", value = "ID-" + bionumber };
+                Assert.True((bool)page.Send("verify", "lm", person, "n")["matched"]);
+                Channel.PlaceFinger(4);
+                Assert.False((bool)page.Send("verify", "lm", person, "n")["matched"]);
+            }
+        }
+
+        [Fact]
+        public void EnrollFinishToSpireThenVerify()
+        {
+            string nhif = "NHIF-" + Guid.NewGuid().ToString("N");
+            using (var page = new Page())
+            {
+                EnrollTenFingers(page);
+                var person = new { enrolltype = "principalfull", principalnhif = nhif, bionumber = "B-" + nhif, firstname = "Ann", surname = "Otieno", hospitalcode = "H001", hospital = "Central" };
+                var registered = page.Send("enroll", "finish", new { person, photo = "cGhvdG8=" }, "s");
+                Assert.Equal("SUCCESS", (string)registered["content"]);
+
+                Channel.PlaceFinger(7);
+                Assert.True((bool)page.Send("verify", "ri", new { type = "principalnhif", value = nhif }, "s")["matched"]);
+                Channel.PlaceFinger(8);
+                Assert.False((bool)page.Send("verify", "ri", new { type = "principalnhif", value = nhif }, "s")["matched"]);
+            }
+        }
+
+        [Fact]
+        public void ErrorsAnswerAndFailuresAreLogged()
+        {
+            using (var page = new Page())
+            {
+                AssertError(page.Send("dance"), "Unkown Directive");
+                AssertError(page.Send("enroll"), "Unkown Directive");
+                AssertError(page.Send("enroll", "finger", new { finger = "lt", skip = true }), "Please provide a reason for skipping this finger");
+            }
+            Assert.Contains("Please provide a reason for skipping this finger", File.ReadAllText(Path.Combine(Channel.StubData, "records.log")));
+        }
+
+        [Fact]
+        public void ClosingTheSocketClosesTheSpireSession()
+        {
+            var page = new Page();
+            Assert.True(Channel.SpireSessionOpen(page.SpireSession));
+            page.Close();
+            Assert.False(Channel.SpireSessionOpen(page.SpireSession));
+        }
+    }
+}
