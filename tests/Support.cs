@@ -25,12 +25,13 @@ namespace BioScan.Tests
     /// </summary>
     static class Channel
     {
+        private static readonly object gate = new object();
         private static ScannerChannel instance;
         public const string StubData = "/var/lib/bioscan-stubs";
 
         public static void Start()
         {
-            lock (typeof(Channel))
+            lock (gate)
             {
                 if (instance != null)
                     return;

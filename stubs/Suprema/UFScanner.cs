@@ -108,10 +108,11 @@ namespace Suprema
             while (IsCapturing)
             {
                 var args = new UFScannerCaptureEventArgs(false, null);
+                Bitmap frame = null;
                 string path = Environment.GetEnvironmentVariable("SCANNER_STUB_IMAGE");
                 if (!string.IsNullOrEmpty(path) && File.Exists(path))
                 {
-                    var frame = new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
+                    frame = new Bitmap(new MemoryStream(File.ReadAllBytes(path)));
                     UFExtractor.LoadImageFromBMPBuffer(frame, out byte[] grey, out int width, out int height);
                     lock (gate)
                     {
@@ -123,24 +124,28 @@ namespace Suprema
                 }
                 if (!IsCapturing)
                     args = new UFScannerCaptureEventArgs(false, null);
-                if (RaiseCaptureEvent(args) || !IsCapturing)
+                RaiseCaptureEvent(args);
+                frame?.Dispose();
+                if (!IsCapturing)
                     break;
                 Thread.Sleep(100);
             }
-            IsCapturing = false;
         }
 
-        private bool RaiseCaptureEvent(UFScannerCaptureEventArgs args)
+        /// <summary>Capturing ends as soon as a handler returns 0.</summary>
+        private void RaiseCaptureEvent(UFScannerCaptureEventArgs args)
         {
             var handlers = CaptureEvent;
             if (handlers == null)
-                return false;
+                return;
             foreach (UFScannerCaptureEventHandler handler in handlers.GetInvocationList())
             {
                 if (handler(this, args) == 0)
-                    return true;
+                {
+                    IsCapturing = false;
+                    return;
+                }
             }
-            return false;
         }
 
         public UFS_STATUS GetFPQuality(byte[] image, int width, int height, out int quality)

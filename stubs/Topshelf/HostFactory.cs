@@ -21,8 +21,6 @@ namespace Topshelf
     public class HostSettings
     {
         public string ServiceName { get; internal set; }
-        public string DisplayName { get; internal set; }
-        public string Description { get; internal set; }
     }
 
     public class HostConfigurator
@@ -32,10 +30,10 @@ namespace Topshelf
         private ILog log;
 
         public void SetServiceName(string name) => Settings.ServiceName = name;
-        public void SetDisplayName(string name) => Settings.DisplayName = name;
-        public void SetDescription(string description) => Settings.Description = description;
 
-        /// <summary>Only meaningful to the service control manager, which is not here.</summary>
+        /// <summary>These three are only meaningful to the service control manager, which is not here.</summary>
+        public void SetDisplayName(string name) { }
+        public void SetDescription(string description) { }
         public void RunAsLocalSystem() { }
 
         /// <summary>Sends the host's own messages through log4net as well as to the console.</summary>
