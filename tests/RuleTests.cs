@@ -11,12 +11,6 @@ namespace BioScan.Tests
     /// <summary>The rules that the jobs rest on.</summary>
     public class RuleTests
     {
-        private static void AssertError(JObject answer, string message)
-        {
-            Assert.Equal("ERROR", (string)answer["status"]);
-            Assert.Contains(message, (string)answer["message"]);
-        }
-
         [Fact]
         public void IniFileReadsWhatItWrites()
         {
@@ -50,7 +44,7 @@ namespace BioScan.Tests
                 page.Send("enroll", "hand", new { hand = "left", available = false });
                 foreach (string finger in new[] { "rt", "ri", "rm", "rr" })
                     Assert.True((bool)page.Send("enroll", "finger", new { finger, skip = true, skipreason = "Amputated" })["success"]);
-                AssertError(page.Send("enroll", "finger", new { finger = "rp", skip = true, skipreason = "Amputated" }), "You are not allowed to skip anymore fingers");
+                Page.AssertError(page.Send("enroll", "finger", new { finger = "rp", skip = true, skipreason = "Amputated" }), "You are not allowed to skip anymore fingers");
             }
         }
 
@@ -60,8 +54,8 @@ namespace BioScan.Tests
             using (var page = new Page())
             {
                 page.Send("enroll", "hand", new { hand = "left", available = false });
-                AssertError(page.Send("enroll", "finger", new { finger = "lt" }), "Cannot acquire fingerprint on missing finger");
-                AssertError(page.Send("enroll", "hand", new { hand = "right", available = false }), "No fingerprint available");
+                Page.AssertError(page.Send("enroll", "finger", new { finger = "lt" }), "Cannot acquire fingerprint on missing finger");
+                Page.AssertError(page.Send("enroll", "hand", new { hand = "right", available = false }), "No fingerprint available");
             }
         }
 
@@ -70,9 +64,9 @@ namespace BioScan.Tests
         {
             using (var page = new Page())
             {
-                AssertError(page.Send("enroll", "finish", new { photo = "cGhvdG8=" }, "n"), "Missing person details");
-                AssertError(page.Send("enroll", "finish", new { person = new { bionumber = "B1" } }, "n"), "Missing photo");
-                AssertError(page.Send("enroll", "finish", new { person = new { bionumber = "B1" }, photo = "cGhvdG8=" }, "n"), "Left thumb has not been enrolled");
+                Page.AssertError(page.Send("enroll", "finish", new { photo = "cGhvdG8=" }, "n"), "Missing person details");
+                Page.AssertError(page.Send("enroll", "finish", new { person = new { bionumber = "B1" } }, "n"), "Missing photo");
+                Page.AssertError(page.Send("enroll", "finish", new { person = new { bionumber = "B1" }, photo = "cGhvdG8=" }, "n"), "Left thumb has not been enrolled");
             }
         }
 

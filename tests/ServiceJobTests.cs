@@ -21,12 +21,6 @@ namespace BioScan.Tests
             }
         }
 
-        private static void AssertError(JObject answer, string message)
-        {
-            Assert.Equal("ERROR", (string)answer["status"]);
-            Assert.Contains(message, (string)answer["message"]);
-        }
-
         [Fact]
         public void ConnectGreetsWithVersionAndCommand()
         {
@@ -55,7 +49,7 @@ namespace BioScan.Tests
                 Assert.True((int)captured["quality"] > 45);
 
                 Assert.True((bool)page.Send("enroll", "finger", new { finger = "li", skip = true, skipreason = "Bandaged" })["success"]);
-                AssertError(page.Send("enroll", "finger", new { finger = "ri" }), "Fingerprint already acquired");
+                Page.AssertError(page.Send("enroll", "finger", new { finger = "ri" }), "Fingerprint already acquired");
             }
         }
 
@@ -104,9 +98,9 @@ namespace BioScan.Tests
         {
             using (var page = new Page())
             {
-                AssertError(page.Send("dance"), "Unkown Directive");
-                AssertError(page.Send("enroll"), "Unkown Directive");
-                AssertError(page.Send("enroll", "finger", new { finger = "lt", skip = true }), "Please provide a reason for skipping this finger");
+                Page.AssertError(page.Send("dance"), "Unkown Directive");
+                Page.AssertError(page.Send("enroll"), "Unkown Directive");
+                Page.AssertError(page.Send("enroll", "finger", new { finger = "lt", skip = true }), "Please provide a reason for skipping this finger");
             }
             Assert.Contains("Please provide a reason for skipping this finger", File.ReadAllText(Path.Combine(Channel.StubData, "records.log")));
         }

@@ -150,5 +150,11 @@ namespace BioScan.Tests
         }
 
         public void Dispose() => Close();
+
+        public static void AssertError(JObject answer, string message)
+        {
+            Assert.Equal("ERROR", (string)answer["status"]);
+            Assert.Contains(message, (string)answer["message"]);
+        }
     }
 }
