@@ -11,11 +11,11 @@ namespace BioScan.Tests
     {
         private static readonly string[] Fingers = { "lt", "li", "lm", "lr", "lp", "rt", "ri", "rm", "rr", "rp" };
 
-        private static void EnrollTenFingers(Page page)
+        private static void EnrollTenFingers(Page page, int shift = 0)
         {
             for (int i = 0; i < Fingers.Length; i++)
             {
-                Channel.PlaceFinger(i + 1);
+                Channel.PlaceFinger(i + 1, shift);
                 var answer = page.Send("enroll", "finger", new { finger = Fingers[i] });
                 Assert.True(answer["success"] != null, answer.ToString());
             }
@@ -90,6 +90,50 @@ namespace BioScan.Tests
                 Assert.True((bool)page.Send("verify", "ri", new { type = "principalnhif", value = nhif }, "s")["matched"]);
                 Channel.PlaceFinger(8);
                 Assert.False((bool)page.Send("verify", "ri", new { type = "principalnhif", value = nhif }, "s")["matched"]);
+            }
+        }
+
+        [Fact]
+        public void EnrollFinishToSpireThenIdentify()
+        {
+            string nhif = "NHIF-" + Guid.NewGuid().ToString("N");
+            using (var page = new Page())
+            {
+                EnrollTenFingers(page, 3);
+                var person = new { enrolltype = "principalfull", principalnhif = nhif, firstname = "Ann", surname = "Otieno" };
+                Assert.Equal("SUCCESS", (string)page.Send("enroll", "finish", new { person, photo = "cGhvdG8=" }, "s")["content"]);
+
+                Channel.PlaceFinger(10, 3);
+                var identified = page.Send("identify", "rp", null, "s");
+                Assert.Equal("SUCCESS", (string)identified["content"]);
+                Assert.Equal("org:" + nhif, (string)identified["memberId"]);
+                Channel.PlaceFinger(10, 5);
+                Assert.NotEqual("SUCCESS", (string)page.Send("identify", "rp", null, "s")["content"]);
+            }
+        }
+
+        [Fact]
+        public void EnrollFinishToSpireForPartialAndDependantMembers()
+        {
+            string nhif = "NHIF-" + Guid.NewGuid().ToString("N");
+            using (var page = new Page())
+            {
+                EnrollTenFingers(page);
+                var partial = page.Send("enroll", "finish", new { person = new { enrolltype = "principalpartial", principalnhif = nhif, firstname = "Ann", surname = "Otieno" }, photo = "cGhvdG8=" }, "s");
+                Assert.Equal("org:" + nhif, (string)partial["memberId"]);
+                var dependant = page.Send("enroll", "finish", new { person = new { enrolltype = "dependant", dependanttype = "child", principalnhif = nhif, dependantnhif = "D-" + nhif, firstname = "Tom", surname = "Otieno" }, photo = "cGhvdG8=" }, "s");
+                Assert.Equal("org:D-" + nhif, (string)dependant["memberId"]);
+                Page.AssertError(page.Send("enroll", "finish", new { person = new { enrolltype = "guest", principalnhif = nhif }, photo = "cGhvdG8=" }, "s"), "Failed spire enroll");
+            }
+        }
+
+        [Fact]
+        public void StoppingTheServiceStopsTheChannel()
+        {
+            using (new Page())
+            {
+                Channel.Stop();
+                Assert.False(Channel.Answers(MainConstants.PORT));
             }
         }
 

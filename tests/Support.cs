@@ -21,7 +21,8 @@ namespace BioScan.Tests
 {
     /// <summary>
     /// The service's channel as it stands after a passed licence check: given what its constructor
-    /// gives then (made without running the constructor, whose check refuses here), then started.
+    /// gives then (made without running the constructor, whose check refuses here), then started;
+    /// a new one after the last one was stopped.
     /// </summary>
     static class Channel
     {
@@ -46,6 +47,16 @@ namespace BioScan.Tests
                 for (int i = 0; i < 100 && !Answers(MainConstants.PORT); i++)
                     Thread.Sleep(100);
                 instance = channel;
+            }
+        }
+
+        /// <summary>Stops the channel as the host's WhenStopped does; the next Start makes a new one.</summary>
+        public static void Stop()
+        {
+            lock (gate)
+            {
+                instance.stopServer();
+                instance = null;
             }
         }
 
@@ -88,10 +99,11 @@ namespace BioScan.Tests
             }
         }
 
-        /// <summary>Puts a finger on the scanner stand-in: lines at finger * 18 degrees, one angle a finger.</summary>
-        public static void PlaceFinger(int finger)
+        /// <summary>Puts a finger on the scanner stand-in: lines at finger * 18 degrees, one angle a finger;
+        /// a shift turns the right half's lines shift * 18 degrees further, for a print no other test gives.</summary>
+        public static void PlaceFinger(int finger, int shift = 0)
         {
-            string path = Path.Combine(Path.GetTempPath(), "bioscan-finger-" + finger + ".png");
+            string path = Path.Combine(Path.GetTempPath(), "bioscan-finger-" + finger + "-" + shift + ".png");
             if (!File.Exists(path))
             {
                 using (var image = new Bitmap(256, 256))
@@ -99,10 +111,15 @@ namespace BioScan.Tests
                 using (var pen = new Pen(Color.Black, 3))
                 {
                     graphics.Clear(Color.White);
-                    graphics.TranslateTransform(128, 128);
-                    graphics.RotateTransform(finger * 18);
-                    for (int x = -200; x <= 200; x += 8)
-                        graphics.DrawLine(pen, x, -200, x, 200);
+                    for (int half = 0; half < 2; half++)
+                    {
+                        graphics.ResetTransform();
+                        graphics.SetClip(new Rectangle(half * 128, 0, 128, 256));
+                        graphics.TranslateTransform(128, 128);
+                        graphics.RotateTransform((finger + half * shift) * 18);
+                        for (int x = -200; x <= 200; x += 8)
+                            graphics.DrawLine(pen, x, -200, x, 200);
+                    }
                     image.Save(path, ImageFormat.Png);
                 }
             }
