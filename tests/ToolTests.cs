@@ -19,7 +19,7 @@ namespace BioScan.Tests
             string feed = Path.Combine(Channel.StubData, "updates");
             File.WriteAllText(Path.Combine(feed, installer), "installer " + installer);
             File.WriteAllText(Path.Combine(feed, "BioscanUpdater1.xml"),
-                "<?xml version=\"1.0\"?><item><version>99.0.0.0</version><url>http://www.updates-host.example/updates/" + installer + "</url></item>");
+                "<?xml version=\"1.0\"?><item><version>99.0.0.0</version><url>https://www.updates-host.example/updates/" + installer + "</url></item>");
 
             var start = new ProcessStartInfo("mono", "BioUpdater.exe")
             {
@@ -35,6 +35,7 @@ namespace BioScan.Tests
                 Assert.True(updater.WaitForExit(60000));
             }
             Assert.Equal("installer " + installer, File.ReadAllText(Path.Combine(Path.GetTempPath(), installer)));
+            Assert.NotNull(Assembly.Load("BioUpdater").EntryPoint.GetCustomAttribute<STAThreadAttribute>());
         }
 
         [Fact]

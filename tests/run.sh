@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 bash stubs/setup.sh
 dotnet build BioScan.sln -nologo -v q
-for port in 80 3037 8080 8081 13000; do
+for port in 80 443 3037 8080 8081 13000; do
   if (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null; then
     echo "Port $port is in use: stop the stand-in servers and the BioScan service first." >&2
     exit 1

@@ -10,22 +10,22 @@ namespace BioUpdater
     class Program
     {
 
-        static  Assembly assembly = Assembly.LoadFrom("BioScan.exe");
+        static  Assembly assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BioScan.exe"));
         
 
         public static Version ver = assembly.GetName().Version;
         [STAThread]
-        static async Task Main(string[] args)
+        static void Main(string[] args)
         {
            
-            string urli = "http://www.updates-host.example/updates/BioscanUpdater1.xml";
+            string urli = "https://www.updates-host.example/updates/BioscanUpdater1.xml";
             const int maxRetries = 5;
             const int delayBetweenRetries = 2000; // 2 seconds
             int attempt = 1;
             while (attempt <= maxRetries)
             {
                 // Check the availability of the URL
-                if (await IsUrlAvailableAsync(urli))
+                if (IsUrlAvailableAsync(urli).GetAwaiter().GetResult())
                 {
                     Console.WriteLine("URL is available. Proceeding...");
                     StartAutoUpdater();
@@ -36,7 +36,7 @@ namespace BioUpdater
                 if (attempt < maxRetries)
                 {
                     Console.WriteLine($"Waiting {delayBetweenRetries / 1000} seconds before retrying...");
-                    await Task.Delay(delayBetweenRetries); // Wait for the specified delay between retries
+                    Task.Delay(delayBetweenRetries).Wait(); // Wait for the specified delay between retries
                 }
                 else
                 {
@@ -57,7 +57,7 @@ namespace BioUpdater
                 AutoUpdater.AppTitle = "Bioscan";
                 AutoUpdater.DownloadPath = appPath;
                 AutoUpdater.Mandatory = true;
-                AutoUpdater.Start("http://www.updates-host.example/updates/BioscanUpdater1.xml", null);
+                AutoUpdater.Start("https://www.updates-host.example/updates/BioscanUpdater1.xml", null);
             }
             catch (Exception ee)
             {

@@ -16,7 +16,8 @@ builder.Logging.SetMinimumLevel(LogLevel.Warning);
 builder.WebHost.ConfigureKestrel(kestrel =>
 {
     var certificate = X509Certificate2.CreateFromPemFile(Data + "/server.crt", Data + "/server.key");
-    kestrel.Listen(IPAddress.Loopback, 3037, listen => listen.UseHttps(certificate));
+    foreach (int port in new[] { 3037, 443 })
+        kestrel.Listen(IPAddress.Loopback, port, listen => listen.UseHttps(certificate));
     foreach (int port in new[] { 8080, 8081, 80 })
         kestrel.Listen(IPAddress.Loopback, port);
 });
@@ -155,15 +156,14 @@ licensing.MapGet("/checkbranch/{code}", (string code) => "false");
 licensing.MapGet("/getserverdate", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
 // The public address service (http://icanhazip.com/) and the update feed
-// (http://www.updates-host.example/updates/), which serves the files of /var/lib/bioscan-stubs/updates.
-var web = app.MapGroup("").RequireHost("*:80");
-web.MapGet("/", (HttpContext context) => context.Connection.RemoteIpAddress.MapToIPv4().ToString());
-web.MapGet("/updates/{file}", (string file) =>
+// (https://www.updates-host.example/updates/), which serves the files of /var/lib/bioscan-stubs/updates.
+app.MapGet("/", (HttpContext context) => context.Connection.RemoteIpAddress.MapToIPv4().ToString()).RequireHost("*:80");
+app.MapGet("/updates/{file}", (string file) =>
 {
     string path = Path.Combine(Data, "updates", Path.GetFileName(file));
     if (!new FileExtensionContentTypeProvider().TryGetContentType(path, out string contentType))
         contentType = "application/octet-stream";
     return File.Exists(path) ? Results.File(path, contentType) : Results.NotFound();
-});
+}).RequireHost("*:443");
 
 app.Run();
