@@ -157,5 +157,19 @@ namespace BioScan.Tests
             page.Close();
             Assert.False(Channel.SpireSessionOpen(page.SpireSession));
         }
+
+        [Fact]
+        public void ASecondPageTakesOverFromTheFirst()
+        {
+            var first = new Page();
+            using (var second = new Page())
+            {
+                first.Close();
+                Assert.False(Channel.SpireSessionOpen(first.SpireSession));
+                Assert.True(Channel.SpireSessionOpen(second.SpireSession));
+                Channel.PlaceFinger(1);
+                Assert.True((bool)second.Send("enroll", "finger", new { finger = "rt" })["success"]);
+            }
+        }
     }
 }

@@ -83,6 +83,12 @@ namespace BioScan
 
         void onChannelOpened(WebSocketSession session)
         {
+            // the newest page takes over: the previous one's scanner and spire session are released
+            if (scannerInst != null)
+            {
+                onChannelClosed(mainSession, CloseReason.ServerClosing);
+                mainSession.Close();
+            }
             mainSession = session;
 
             try
@@ -140,11 +146,12 @@ namespace BioScan
 
         void onChannelClosed(WebSocketSession session, CloseReason reason)
         {
-            if (scannerInst == null)
+            if (scannerInst == null || session != mainSession)
                 return;
 
             scannerInst.Uninit();
             closeSpireSession(spireSession);
+            scannerInst = null;
 
         }
 

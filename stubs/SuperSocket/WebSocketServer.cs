@@ -15,7 +15,7 @@ namespace SuperSocket.SocketBase
 
     public enum SocketMode { Tcp, Udp }
 
-    public enum CloseReason { ClientClosing, ServerShutdown }
+    public enum CloseReason { ClientClosing, ServerShutdown, ServerClosing }
 }
 
 namespace SuperSocket.SocketBase.Config
@@ -57,6 +57,8 @@ namespace SuperSocket.WebSocket
 
         /// <summary>Sends a text frame; on a closed session the text is dropped.</summary>
         public void Send(string message) => connection.SendText(message);
+
+        public void Close() => connection.Close();
     }
 
     public class WebSocketServer
@@ -131,6 +133,8 @@ namespace SuperSocket.WebSocket
             {
                 Server.SessionClosed?.Invoke(session, Server.listener == null ? CloseReason.ServerShutdown : CloseReason.ClientClosing);
             }
+
+            internal void Close() => Sessions.CloseSession(ID);
 
             internal void SendText(string message)
             {
