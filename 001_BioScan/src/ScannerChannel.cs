@@ -25,6 +25,7 @@ using Topshelf;
 using Autofac;
 using System.Windows.Forms;
 using System.Management;
+using System.Runtime.CompilerServices;
 using CloseReason = SuperSocket.SocketBase.CloseReason;
 
 
@@ -81,6 +82,7 @@ namespace BioScan
 
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         void onChannelOpened(WebSocketSession session)
         {
             // the newest page takes over: the previous one's scanner and spire session are released
@@ -144,6 +146,7 @@ namespace BioScan
         void onDataReceived(WebSocketSession session, byte[] data)
         { }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         void onChannelClosed(WebSocketSession session, CloseReason reason)
         {
             if (scannerInst == null || session != mainSession)

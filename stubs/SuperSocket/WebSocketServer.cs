@@ -58,6 +58,7 @@ namespace SuperSocket.WebSocket
         /// <summary>Sends a text frame; on a closed session the text is dropped.</summary>
         public void Send(string message) => connection.SendText(message);
 
+        /// <summary>Closes the connection; on a closed session nothing happens.</summary>
         public void Close() => connection.Close();
     }
 
@@ -134,7 +135,7 @@ namespace SuperSocket.WebSocket
                 Server.SessionClosed?.Invoke(session, Server.listener == null ? CloseReason.ServerShutdown : CloseReason.ClientClosing);
             }
 
-            internal void Close() => Sessions.CloseSession(ID);
+            internal void Close() => Context.WebSocket.Close();
 
             internal void SendText(string message)
             {
