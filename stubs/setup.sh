@@ -14,7 +14,7 @@ if [ ! -f "$dir/ca.crt" ]; then
     -addext basicConstraints=critical,CA:TRUE -addext keyUsage=keyCertSign,cRLSign \
     -keyout "$dir/ca.key" -out "$dir/ca.crt" 2>/dev/null
 fi
-names="subjectAltName=DNS:matcher.example,DNS:records.example,DNS:www.updates-host.example"
+names="subjectAltName=DNS:matcher.example,DNS:records.example,DNS:spire.example,DNS:members.example,DNS:www.updates-host.example"
 if [ ! -f "$dir/server.crt" ] || [ "$(cat "$dir/server.ext")" != "$names" ]; then
   openssl req -newkey rsa:2048 -nodes -subj "/CN=matcher.example" -keyout "$dir/server.key" -out "$dir/server.csr" 2>/dev/null
   echo "$names" > "$dir/server.ext"

@@ -84,7 +84,7 @@ namespace BioScan.Tests
         /// <summary>Whether the member registry stand-in still takes requests in that session.</summary>
         public static bool SpireSessionOpen(string session)
         {
-            var request = (HttpWebRequest)WebRequest.Create("http://members.example:8080/member-rest/rest/publicapi/verifyperson");
+            var request = (HttpWebRequest)WebRequest.Create("https://members.example:8080/member-rest/rest/publicapi/verifyperson");
             request.Method = "POST";
             using (var writer = new StreamWriter(request.GetRequestStream()))
                 writer.Write(JsonConvert.SerializeObject(new { sessionId = session, content = new { memberId = "org:none", images = new { image = new[] { new { nistindex = 1, imagedata = "" } } } } }));

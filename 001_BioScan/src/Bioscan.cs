@@ -679,8 +679,8 @@ namespace BioScan
             var payloadString = SpireStringifier.verifyString(payload);
             OutputFile("verifypost.json", payloadString);
             // verify person
-            var url = new Uri("http://members.example:8080/member-rest/rest/publicapi/verifyperson");
-            Console.WriteLine("SPIRE URL: http://members.example:8080/member-rest/rest/publicapi/verifyperson");
+            var url = new Uri("https://members.example:8080/member-rest/rest/publicapi/verifyperson");
+            Console.WriteLine("SPIRE URL: https://members.example:8080/member-rest/rest/publicapi/verifyperson");
             var resp = new VerifyResponse();
             ResponseObject tresponse = null;
             try
@@ -711,7 +711,7 @@ namespace BioScan
         private string SpireEnroll(MainPerson enroll, PersonFingers fingers)
         {
             var transid = Guid.NewGuid().ToString();
-            var spireurl = new Uri("http://members.example:8080/member-rest/rest/publicapi/registerMember");
+            var spireurl = new Uri("https://members.example:8080/member-rest/rest/publicapi/registerMember");
 
             if ("principalfull".Equals(enroll.enrolltype.Trim()))
             {
@@ -1274,7 +1274,7 @@ namespace BioScan
             OutputFile("identifypost.json", payloadString);
 
             // verify person
-            var url = new Uri("http://members.example:8080/member-rest/rest/publicapi/verifyperson");
+            var url = new Uri("https://members.example:8080/member-rest/rest/publicapi/verifyperson");
 
             try
             {

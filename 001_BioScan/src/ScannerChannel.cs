@@ -382,7 +382,7 @@ namespace BioScan
                 internalType = "C"
             };
 
-            Uri url = new Uri("http://spire.example:8080/taldario-rest/rest/publicapi/open");
+            Uri url = new Uri("https://spire.example:8080/taldario-rest/rest/publicapi/open");
             string connObjJStr = stringifier.openConnectionObjectString(openConnObj);
 
             try
@@ -425,7 +425,7 @@ namespace BioScan
                 internalType = "C"
             };
 
-            Uri url = new Uri("http://spire.example:8080/taldario-rest/rest/publicapi/close");
+            Uri url = new Uri("https://spire.example:8080/taldario-rest/rest/publicapi/close");
             string connObjJStr = stringifier.closeSessionObjectString(obj);
 
             try

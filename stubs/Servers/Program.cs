@@ -16,9 +16,9 @@ builder.Logging.SetMinimumLevel(LogLevel.Warning);
 builder.WebHost.ConfigureKestrel(kestrel =>
 {
     var certificate = X509Certificate2.CreateFromPemFile(Data + "/server.crt", Data + "/server.key");
-    foreach (int port in new[] { 3037, 443 })
+    foreach (int port in new[] { 3037, 8080, 443 })
         kestrel.Listen(IPAddress.Loopback, port, listen => listen.UseHttps(certificate));
-    foreach (int port in new[] { 8080, 8081, 80 })
+    foreach (int port in new[] { 8081, 80 })
         kestrel.Listen(IPAddress.Loopback, port);
 });
 var app = builder.Build();
@@ -83,8 +83,8 @@ app.MapPost("/api/files/log", async (HttpRequest request) =>
     return Results.Ok();
 }).RequireHost("*:3037");
 
-// The member registry, Spire (http://spire.example:8080/taldario-rest and
-// http://members.example:8080/member-rest): sessions, and members kept in memory by member id with
+// The member registry, Spire (https://spire.example:8080/taldario-rest and
+// https://members.example:8080/member-rest): sessions, and members kept in memory by member id with
 // the templates of their fingerprint images, by NIST index.
 var sessions = new ConcurrentDictionary<string, bool>();
 var members = new ConcurrentDictionary<string, Dictionary<int, byte[]>>();
