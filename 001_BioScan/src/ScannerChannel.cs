@@ -358,8 +358,6 @@ namespace BioScan
 
         private string openSpireSession(string session)
         {
-            string responseValue = null;
-
             ConnectionObject connObj = new ConnectionObject
             {
                 sessionIdProvided = session,
@@ -406,10 +404,12 @@ namespace BioScan
                 HttpWebResponse response = ex.Response as HttpWebResponse;
                 if (response != null)
                 {
-                    return new StreamReader(ex.Response.GetResponseStream()).ReadToEnd();
+                    using (response)
+                    using (var reader = new StreamReader(response.GetResponseStream()))
+                        throw new Exception(reader.ReadToEnd());
                 }
+                throw;
             }
-            return responseValue;
         }
 
         private void closeSpireSession(string session)
@@ -438,7 +438,9 @@ namespace BioScan
                 HttpWebResponse response = ex.Response as HttpWebResponse;
                 if (response != null)
                 {
-                    mainSession.Send(new StreamReader(ex.Response.GetResponseStream()).ReadToEnd());
+                    using (response)
+                    using (var reader = new StreamReader(response.GetResponseStream()))
+                        mainSession.Send(reader.ReadToEnd());
                 }
             }
         }
