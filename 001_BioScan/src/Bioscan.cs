@@ -1488,10 +1488,12 @@ namespace BioScan
                 if (scannerStatus != UFS_STATUS.OK)
                 {
                     sendError("error", Jsons.Stringifier.scannerMessagesString(scannerStatus));
+                    scanningDone = 0; // no capture runs, so no callback would end the wait
                 }
                 do
                 {
                 } while (scanningDone > 0);
+                scanner.CaptureEvent -= FingerScanEvent; // unbind, so the next scan binds it once
                 stopScanningDone = 0;
                 return currentFinger;
             }
@@ -1941,6 +1943,9 @@ namespace BioScan
                             if (scannerStatus != UFS_STATUS.OK)
                             {
                                 sendError("error", Jsons.Stringifier.scannerMessagesString(scannerStatus));
+                                // no file to read: end the capture without a finger
+                                scanningDone = 0;
+                                return 0;
                             }
 
                             // read the file
