@@ -39,7 +39,7 @@ namespace BioScan.Tests
                 var channel = (ScannerChannel)FormatterServices.GetUninitializedObject(typeof(ScannerChannel));
                 Set(channel, "stringifier", new Stringifier());
                 Set(channel, "objectifier", new Objectifier());
-                typeof(ScannerChannel).GetMethod("intiLogInfo", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channel, null);
+                typeof(ScannerChannel).GetMethod("initLogInfo", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(channel, null);
                 Set(channel, "server", new WebSocketServer());
                 Set(channel, "config", new ServerConfig());
                 Set(channel, "rootConfig", new RootConfig());

@@ -24,7 +24,7 @@ namespace BioScan
         private List<FingerTypes> fingerTypes { get; set; }
         private List<TemplateTypes> templateTypes { get; set; }
         private string spireSession { get; set; }
-        private string mainPatheous { get; set; }
+        private string wsqPath { get; set; }
         private UFMatcher matcher { get; set; }
         private UFScanner scanner { get; set; }
         private UFS_STATUS scannerStatus { get; set; }
@@ -99,7 +99,7 @@ namespace BioScan
             {
                 mainSession = session;
             }
-            mainPatheous = Path.GetTempPath() + "file.wsq";
+            wsqPath = Path.GetTempPath() + "file.wsq";
             mainLogInfo = logInfo;
         }
 
@@ -200,7 +200,7 @@ namespace BioScan
             if (MainConstants.EnrollCommandArgs.finger.ToString().Equals(args))
             {
                 var response = new EnrollResponse();
-                var finger = objectifier.enrollFinger(data);
+                var finger = objectifier.enrollFingerObject(data);
 
                 if (hands != null && !hands.left && !hands.right)
                 {
@@ -576,7 +576,7 @@ namespace BioScan
                 {
                     throw new Exception("Unkown Directive");
                 }
-                var verify = objectifier.verifyFinger(data);
+                var verify = objectifier.verifyFingerObject(data);
 
                 currentFinger = Scan(fingerTypeConvert(args), templateTypeConvert("iso"));
                 if (currentFinger == null)
@@ -1475,7 +1475,7 @@ namespace BioScan
             }
 
             // initialize tempfile
-            mainPatheous = Path.GetTempPath() + "file.wsq";
+            wsqPath = Path.GetTempPath() + "file.wsq";
 
             // start scanning routine
             currentFinger = null;
@@ -1895,7 +1895,7 @@ namespace BioScan
         {
             var ufs = (UFScanner)sender;
             int width, height, quality;
-            int wsqLength = 0, iisoLength = 0;
+            int enrollQuality = 0, isoLength = 0;
             Byte[] isoBuffer = new byte[1024];
             // step 0 - set default callback return to resume capturing
             int ret = 1;
@@ -1939,7 +1939,7 @@ namespace BioScan
                         if (quality > 45 && scannerStatus == UFS_STATUS.OK)
                         {
                             // save to wsq file
-                            scannerStatus = ufs.SaveCaptureImageBufferToWSQ(mainPatheous, 1f);
+                            scannerStatus = ufs.SaveCaptureImageBufferToWSQ(wsqPath, 1f);
                             if (scannerStatus != UFS_STATUS.OK)
                             {
                                 sendError("error", Jsons.Stringifier.scannerMessagesString(scannerStatus));
@@ -1949,10 +1949,10 @@ namespace BioScan
                             }
 
                             // read the file
-                            byte[] wsqData = File.ReadAllBytes(mainPatheous);
+                            byte[] wsqData = File.ReadAllBytes(wsqPath);
 
                             // extract template to byte buffer
-                            scannerStatus = ufs.ExtractEx(1024, isoBuffer, out iisoLength, out wsqLength);
+                            scannerStatus = ufs.ExtractEx(1024, isoBuffer, out isoLength, out enrollQuality);
                             if (scannerStatus != UFS_STATUS.OK)
                             {
                                 sendError("error", Jsons.Stringifier.scannerMessagesString(scannerStatus));
@@ -1961,7 +1961,7 @@ namespace BioScan
                             currentFinger = new Fingerprint
                             {
                                 fpiso = Convert.ToBase64String(isoBuffer),
-                                fpisosize = iisoLength,
+                                fpisosize = isoLength,
                                 fpwsqsize = wsqData.Length,
                                 fpquality = quality,
                                 fpwsq = Convert.ToBase64String(wsqData),
@@ -1970,12 +1970,12 @@ namespace BioScan
                                 skip = false,
                                 skipreason = "",
                             };
-                            File.Delete(mainPatheous);
+                            File.Delete(wsqPath);
                             Array.Clear(isoBuffer, 0, isoBuffer.Length);
                             Array.Clear(wsqData, 0, wsqData.Length);
 
                             // assign finger and turn off the capture process
-                            if (wsqLength > 45)
+                            if (enrollQuality > 45)
                             {
                                 scanningDone = 0;
                                 ret = 0;

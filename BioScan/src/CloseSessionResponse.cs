@@ -13,7 +13,7 @@ namespace BioScan
     class CloseSessionResponseBody
     {
         [DataMember(Name = "message")]
-        public string session { get; set; }
+        public string message { get; set; }
 
     }
 

@@ -8,7 +8,7 @@ public static class Logger
 
     public static void Log(string message)
     {
-        string timestamp = DateTime.Now.ToString("ddd");
+        string dayOfWeek = DateTime.Now.ToString("ddd");
        
         try
         {
@@ -16,7 +16,7 @@ public static class Logger
             {
                 Directory.CreateDirectory(logPath);
             }
-            string logFilePath = Path.Combine(logPath, "bioscan_" + timestamp + ".log");
+            string logFilePath = Path.Combine(logPath, "bioscan_" + dayOfWeek + ".log");
             // Use StreamWriter to write the log message to a file
             using (StreamWriter writer = new StreamWriter(logFilePath, true))
             {

@@ -60,7 +60,7 @@ namespace BioScan
                     stringifier = new Stringifier();
                     objectifier = new Objectifier();
 
-                    intiLogInfo();
+                    initLogInfo();
 
                     server = new WebSocketServer();
                     config = new ServerConfig();
@@ -475,7 +475,7 @@ namespace BioScan
             }
         }
 
-        private void intiLogInfo()
+        private void initLogInfo()
         {
             logInfo = new LogInfo();
             logInfo.iplist = new List<String>();

@@ -18,14 +18,14 @@ namespace BioUpdater
         static void Main(string[] args)
         {
            
-            string urli = "https://www.updates-host.example/updates/BioscanUpdater1.xml";
+            string feedUrl = "https://www.updates-host.example/updates/BioscanUpdater1.xml";
             const int maxRetries = 5;
             const int delayBetweenRetries = 2000; // 2 seconds
             int attempt = 1;
             while (attempt <= maxRetries)
             {
                 // Check the availability of the URL
-                if (IsUrlAvailableAsync(urli).GetAwaiter().GetResult())
+                if (IsUrlAvailableAsync(feedUrl).GetAwaiter().GetResult())
                 {
                     Console.WriteLine("URL is available. Proceeding...");
                     StartAutoUpdater();

@@ -537,7 +537,7 @@ namespace BioScan.Jsons
 
         //EnrollFinger
 
-        public EnrollFinger enrollFinger(string input)
+        public EnrollFinger enrollFingerObject(string input)
 
         {
 
@@ -581,7 +581,7 @@ namespace BioScan.Jsons
 
         //VerifyFinger
 
-        public VerifyFinger verifyFinger(string input)
+        public VerifyFinger verifyFingerObject(string input)
 
         {
 
@@ -886,14 +886,13 @@ namespace BioScan.Jsons
                 return null;
 
         }
-        //Enrollfinger
+        //PersonFingers
 
-        public PersonFingers enrollFingerObject (string input)
+        public PersonFingers personFingersObject(string input)
 
         {
 
-            // This reads PersonFingers, not EnrollFinger; the method named enrollFinger above
-            // handles that type. Blank text returns null.
+            // Blank text returns null.
             if ((input != null) && (!"".Equals(input.Trim())))
 
             {
@@ -902,18 +901,18 @@ namespace BioScan.Jsons
 
                 {
 
-                    PersonFingers enrollFinger = new PersonFingers();
+                    PersonFingers personfingers = new PersonFingers();
 
                     var ms = new MemoryStream(Encoding.UTF8.GetBytes(input));
 
-                    var ser = new DataContractJsonSerializer(enrollFinger.GetType());
+                    var ser = new DataContractJsonSerializer(personfingers.GetType());
 
                     // The cast gives null if the result is not a PersonFingers.
-                    enrollFinger = ser.ReadObject(ms) as PersonFingers;
+                    personfingers = ser.ReadObject(ms) as PersonFingers;
 
                     ms.Close();
 
-                    return enrollFinger;
+                    return personfingers;
 
 
                 }

@@ -18,9 +18,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(LogInfo));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -35,9 +35,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(LogRequest));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -52,9 +52,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(OpenSessionResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -69,9 +69,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(BioScan.Spire.ResponseObject));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -86,9 +86,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(BioScan.Spire.OpenConnectionObject));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -98,14 +98,14 @@ namespace BioScan.Jsons
             return null;
         }
 
-        public string closeSessionRespnseBodyString(CloseSessionResponseBody input)
+        public string closeSessionResponseBodyString(CloseSessionResponseBody input)
         {
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(CloseSessionResponseBody));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -120,9 +120,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(CloseSessionBody));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -137,9 +137,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(BioScan.Spire.CloseConnectionObject));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -154,9 +154,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(CloseSessionResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -171,9 +171,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(NetIdentify));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -188,9 +188,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(EnrollFinger));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -205,9 +205,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(NetEnroll));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -222,9 +222,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(NetVerify));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -234,14 +234,14 @@ namespace BioScan.Jsons
             return null;
         }
 
-        public string verifyFinger(VerifyFinger input)
+        public string verifyFingerString(VerifyFinger input)
         {
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(VerifyFinger));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -256,9 +256,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(ChannelComms));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -273,9 +273,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(EnrollHandResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -290,9 +290,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(EnrollResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -307,9 +307,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(IdentifyResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -324,9 +324,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(VerifyResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -341,9 +341,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(MainResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -358,9 +358,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(ErrorResponse));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -375,9 +375,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Person));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -392,9 +392,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(Fingerprint));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
@@ -409,9 +409,9 @@ namespace BioScan.Jsons
             if (input != null)
             {
                 MemoryStream ms = new MemoryStream();
-                DataContractJsonSerializer deserializer = new
+                DataContractJsonSerializer serializer = new
                 System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(PersonFingers));
-                deserializer.WriteObject(ms, input);
+                serializer.WriteObject(ms, input);
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 string result = sr.ReadToEnd();
