@@ -624,7 +624,7 @@ namespace BioScan
                 return true;
             }
             stopScanningDone = 3;
-            return scanner.AbortCapturing() == UFS_STATUS.OK ? true : false;
+            return scanner.AbortCapturing() == UFS_STATUS.OK;
         }
 
         /**

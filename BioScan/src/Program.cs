@@ -64,8 +64,7 @@ namespace BioScan
                 });
                 // The Topshelf exit code enum is converted to its underlying integer and becomes
                 // the process exit code.
-                int exitCodeValue = (int)Convert.ChangeType(exitCode, exitCode.GetTypeCode());
-                Environment.ExitCode = exitCodeValue;
+                Environment.ExitCode = (int)exitCode;
             }
             catch(Exception ex)
             {

@@ -102,13 +102,12 @@ namespace BioScan
                 };
 
                 // open spire session
-                string value = openSpireSession(session.SessionID);
-                spireSession = value;
+                spireSession = openSpireSession(session.SessionID);
 
                 fingers = new PersonFingers();
                 person = null;
 
-                scannerInst = new Bioscan(fetchFingerTypes(), fetchTemplateTypes(), mainSession, value, logInfo);
+                scannerInst = new Bioscan(fetchFingerTypes(), fetchTemplateTypes(), mainSession, spireSession, logInfo);
 
                 string jsonString = command.ToString();
                 string cmd = JsonConvert.SerializeObject(jsonString);
@@ -118,7 +117,7 @@ namespace BioScan
             }
             catch (Exception e)
             {
-                sendError("error", $"Bioscan Init Exception: " + e.Message);
+                sendError("error", "Bioscan Init Exception: " + e.Message);
             }
         }
 
@@ -139,7 +138,7 @@ namespace BioScan
             catch (Exception e)
             {
                 Console.WriteLine("KWA MESSAGE");
-                sendError("error", $"Bioscan Message Exception: " + e.Message);
+                sendError("error", "Bioscan Message Exception: " + e.Message);
             }
         }
 
@@ -502,8 +501,7 @@ namespace BioScan
         private String publicIp()
         {
             HttpClient client = new HttpClient();
-            var ip = client.GetStringAsync("http://icanhazip.com/").Result;
-            return ip;
+            return client.GetStringAsync("http://icanhazip.com/").Result;
         }
 
         private void updateLicense()

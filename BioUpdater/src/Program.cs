@@ -52,10 +52,9 @@ namespace BioUpdater
         {
             try
             {
-                string appPath = Path.GetTempPath();
-                AutoUpdater.InstalledVersion = new Version(ver.ToString());
+                AutoUpdater.InstalledVersion = ver;
                 AutoUpdater.AppTitle = "Bioscan";
-                AutoUpdater.DownloadPath = appPath;
+                AutoUpdater.DownloadPath = Path.GetTempPath();
                 AutoUpdater.Mandatory = true;
                 AutoUpdater.Start("https://www.updates-host.example/updates/BioscanUpdater1.xml", null);
             }

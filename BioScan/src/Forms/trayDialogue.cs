@@ -63,20 +63,17 @@ namespace BioScan.Forms
         /// </summary>
         private static string ServicePath()
         {
-            String[] output = { };
-            string result;
             string s = ServicesManager.GetPath("Bioscan");
             Regex regex = new Regex(@""".*?""");
             
 
             var paths = regex.Matches(s);
-            List<string> outputs = new List<string>(output);
+            List<string> outputs = new List<string>();
             foreach(var m in paths)
             {
                 outputs.Add(m.ToString());
             }
-            result = outputs[0];
-            return result;
+            return outputs[0];
         }
 
 

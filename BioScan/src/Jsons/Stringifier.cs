@@ -425,7 +425,7 @@ namespace BioScan.Jsons
 
         public string httpSendToServer(Uri url, String method, string payload, string token, string apiUser)
         {
-            string res = "capybara";
+            string res;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(url);
             httpRequest.Credentials = CredentialCache.DefaultCredentials;
             httpRequest.Method = method;
@@ -652,8 +652,7 @@ namespace BioScan.Jsons
         public static string addlog(string log, string token, string user)
         {
             Uri url = new Uri("https://records.example:3037/api/files/log");
-            string result = new Stringifier().httpSendToServer(url, HttpActions.POST.ToString(), log, token, user);
-            return result;
+            return new Stringifier().httpSendToServer(url, HttpActions.POST.ToString(), log, token, user);
         }
     }
 }
