@@ -668,7 +668,7 @@ namespace BioScan
             {
                 transactionId = transid,
                 sessionId = spireSession,
-                sequence = 0,
+                sequence = SpireConstants.SEQUENCE_INT,
                 content = tcontent,
                 contentType = "EXTERNAL_CLIENT",
                 internalContent = null,
@@ -891,7 +891,7 @@ namespace BioScan
                 {
                     transactionId = transid,
                     sessionId = spireSession,
-                    sequence = 0,
+                    sequence = SpireConstants.SEQUENCE_INT,
                     content = content,
                     internalContent = null,
                     contentType = "EXTERNAL_CLIENT",
@@ -1001,7 +1001,7 @@ namespace BioScan
                 {
                     transactionId = transid,
                     sessionId = spireSession,
-                    sequence = 0,
+                    sequence = SpireConstants.SEQUENCE_INT,
                     content = content,
                     internalContent = null,
                     contentType = "EXTERNAL_CLIENT",
@@ -1195,7 +1195,7 @@ namespace BioScan
                 {
                     transactionId = transid,
                     sessionId = spireSession,
-                    sequence = 0,
+                    sequence = SpireConstants.SEQUENCE_INT,
                     content = content,
                     internalContent = null,
                     contentType = "EXTERNAL_CLIENT",
@@ -1265,7 +1265,7 @@ namespace BioScan
             {
                 transactionId = transid,
                 sessionId = spireSession,
-                sequence = 0,
+                sequence = SpireConstants.SEQUENCE_INT,
                 content = tcontent,
             };
 
@@ -1444,8 +1444,8 @@ namespace BioScan
             scanner.Brightness = 100;
             scanner.Sensitivity = 5;
             scanner.DetectCore = true;
-            scanner.TemplateSize = 1024;
-            scanner.nTemplateType = 2002;
+            scanner.TemplateSize = MainConstants.DEFAULT_TEMPLATESIZE;
+            scanner.nTemplateType = (int)MainConstants.DEFAULT_TEMPLATETYPE;
             scanner.UseSIF = true;
             scanner.DetectFake = 5;
             scanner.LFDType = 1;
@@ -1628,7 +1628,7 @@ namespace BioScan
                 if(matcher == null)
                 {
                     matcher = new UFMatcher();
-                    matcher.nTemplateType = 2002;
+                    matcher.nTemplateType = (int)MainConstants.DEFAULT_MATCHERTEMPLATETYPE;
                 }
 
                 bool matched;
@@ -1896,7 +1896,7 @@ namespace BioScan
             var ufs = (UFScanner)sender;
             int width, height, quality;
             int enrollQuality = 0, isoLength = 0;
-            Byte[] isoBuffer = new byte[1024];
+            Byte[] isoBuffer = new byte[MainConstants.DEFAULT_BUFFERSIZE];
             // step 0 - set default callback return to resume capturing
             int ret = 1;
 
@@ -1952,7 +1952,7 @@ namespace BioScan
                             byte[] wsqData = File.ReadAllBytes(wsqPath);
 
                             // extract template to byte buffer
-                            scannerStatus = ufs.ExtractEx(1024, isoBuffer, out isoLength, out enrollQuality);
+                            scannerStatus = ufs.ExtractEx(MainConstants.DEFAULT_BUFFERSIZE, isoBuffer, out isoLength, out enrollQuality);
                             if (scannerStatus != UFS_STATUS.OK)
                             {
                                 sendError("error", Jsons.Stringifier.scannerMessagesString(scannerStatus));

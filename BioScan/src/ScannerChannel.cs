@@ -163,7 +163,7 @@ namespace BioScan
             {
                 try
                 {
-                    config.Port = 13000;
+                    config.Port = PORT;
                     config.IdleSessionTimeOut = 1800;
                     config.Mode = SocketMode.Tcp;
                     config.Name = "BioScan";
@@ -361,7 +361,7 @@ namespace BioScan
             {
                 sessionIdProvided = session,
                 client = "TALDARIOServer",
-                sequence = "0",
+                sequence = SpireConstants.SEQUENCE_STR,
                 user = "<SPIRE_CLIENT_KEY>",
                 clientRegistrationId = "<SPIRE_CLIENT_KEY>",
                 centerId = "",
@@ -372,7 +372,7 @@ namespace BioScan
             {
                 transactionId = Guid.NewGuid().ToString(),
                 sessionId = session,
-                sequence = 0,
+                sequence = SpireConstants.SEQUENCE_INT,
                 content = connObj,
                 internalContent = null,
                 contentType = "EXTERNAL_CLIENT",
@@ -417,7 +417,7 @@ namespace BioScan
             {
                 transactionId = Guid.NewGuid().ToString(),
                 sessionId = session,
-                sequence = 0,
+                sequence = SpireConstants.SEQUENCE_INT,
                 content = string.Empty,
                 internalContent = null,
                 contentType = "EXTERNAL_CLIENT",
